@@ -27,6 +27,15 @@ namespace FinalProject_EAD.Models
                     select x).ToList();
         }
 
+        //this is for getting the music in the playlist of the username
+        public List<music> getMusicBasedOnSearchUsername(string username)
+        {
+            return (from x in me.playlists
+                    from y in me.userLogins
+                    where x.userId == y.Id && y.username.Equals(username)
+                    select x.music).ToList();
+        }
+
         //this is for getting the music based on the singer name
         public List<music> getMusicBasedOnSingerName(string singerName)
         {

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="FinalProject_EAD.MvcApplication" Language="C#" %>
