@@ -36,7 +36,7 @@ namespace MariaDbEntityFramework
             if (top.Success) sql = "SELECT " + sql.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
             sql = Regex.Replace(sql, @"^DELETE \[", "DELETE FROM [");
             sql = Regex.Replace(sql, @"^(INSERT .*?)\s+SELECT ", "$1;\nSELECT ", RegexOptions.Singleline);
-            sql = sql.Replace("@@ROWCOUNT", "ROW_COUNT()").Replace("scope_identity()", "LAST_INSERT_ID()").Replace("CHARINDEX(", "LOCATE(");
+            sql = sql.Replace("@@ROWCOUNT", "ROW_COUNT()").Replace("scope_identity()", "LAST_INSERT_ID()");
             return sql.Replace('[', '`').Replace(']', '`');
         }
     }

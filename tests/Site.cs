@@ -12,6 +12,33 @@ public class Site
 
     public static string NewName(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
+    // a new account, signed in
+    public static Site SignedIn(out string username)
+    {
+        var site = new Site();
+        username = NewName("user");
+        site.PostFile("Home/signup_to_account", "pic", "me.jpg", new[] { ("username", username), ("password", "secret1") });
+        site.Post("Home/signin_to_account", ("username", username), ("password", "secret1"));
+        return site;
+    }
+
+    public static string NewCategory()
+    {
+        var category = NewName("cat");
+        new Site().Post("Admin/addcategory", ("musiccategory", category));
+        return category;
+    }
+
+    public string Upload(string fileName, string category) =>
+        PostFile("Home/upload_form_save", "upload-file", fileName, new[] { ("singer", "singer" + category), ("album", "album" + category), ("category", category) });
+
+    // the id of the music with this title in the search results
+    public int MusicId(string title)
+    {
+        var page = Post("Home/searchResults", ("musicsearch", title));
+        return int.Parse(System.Text.RegularExpressions.Regex.Match(page, "<h3>" + title + "</h3>.*?name=\"id\" value=\"(\\d+)\"", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+    }
+
     public string Get(string path) => Client.GetStringAsync(path).Result;
 
     public string Post(string path, params (string, string)[] fields) =>

@@ -16,5 +16,7 @@ CREATE TABLE likeTable (Id INT AUTO_INCREMENT PRIMARY KEY,
   musicId INT REFERENCES music (Id) ON DELETE CASCADE, userId INT REFERENCES userLogin (Id) ON DELETE CASCADE);
 CREATE TABLE playlist (id INT AUTO_INCREMENT PRIMARY KEY, musicId INT NOT NULL REFERENCES music (Id),
   userId INT NOT NULL REFERENCES userLogin (Id), UNIQUE (musicId, userId));
+-- SQL Server's CHARINDEX, which EF's generated SQL calls: 0 for an empty needle, where LOCATE gives 1
+CREATE FUNCTION CHARINDEX(needle TEXT, haystack TEXT) RETURNS INT DETERMINISTIC RETURN IF(needle = '', 0, LOCATE(needle, haystack));
 
 INSERT INTO adminLogin (username, password) VALUES ('admin', 'admin123');
