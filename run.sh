@@ -15,7 +15,7 @@ database() {
 serve() {  # serve PORT FCGI_PORT
     TMP=$(mktemp -d)
     sed -e "s|@SRC@|$SRC|g; s|@PORT@|$1|g; s|@FCGI@|$2|g; s|@TMP@|$TMP|g" nginx.conf > "$TMP/nginx.conf"
-    fastcgi-mono-server4 /applications=/:"$SRC"/ /socket=tcp:127.0.0.1:"$2" > "$TMP/mono.log" 2>&1 &
+    MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$SRC"/ /socket=tcp:127.0.0.1:"$2" > "$TMP/mono.log" 2>&1 &
     PIDS+=($!)
     nginx -c "$TMP/nginx.conf" &
     PIDS+=($!)

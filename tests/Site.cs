@@ -10,6 +10,9 @@ public class Site
     public static readonly string Url = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8081/";
     public readonly HttpClient Client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Url) };
 
+    // the start of the page that a void action writes to show its message
+    public static string Alert(string message) => "<script>alert('" + message + "')";
+
     public static string NewName(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
     // a new account, signed in

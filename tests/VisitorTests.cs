@@ -2,14 +2,12 @@ using Xunit;
 
 public class VisitorTests
 {
-    static string Alert(string message) => "<script>alert('" + message + "')";
-
     [Fact]
     public void SignUpThenUsernameIsTaken()
     {
         var name = Site.NewName("user");
         var site = new Site();
-        Assert.StartsWith(Alert("your account has been created successfully"),
+        Assert.StartsWith(Site.Alert("your account has been created successfully"),
             site.PostFile("Home/signup_to_account", "pic", "me.jpg", new[] { ("username", name), ("password", "secret1"), ("dob", "2000-01-01") }));
         Assert.Equal("true", site.Get("Home/checkUsernameForSignup?name=" + name));
         Assert.Equal(200, (int)site.Client.GetAsync("userPics/" + name + "_pic.jpg").Result.StatusCode);
@@ -22,12 +20,12 @@ public class VisitorTests
         var name = Site.NewName("user");
         string SignUp(string username, string fileName, string dob = "") =>
             site.PostFile("Home/signup_to_account", "pic", fileName, new[] { ("username", username), ("password", "secret1"), ("dob", dob) });
-        Assert.StartsWith(Alert("username and password must have length >= 5"), SignUp("abcd", "me.jpg"));
-        Assert.StartsWith(Alert("date of birth is not valid"), SignUp(name, "me.jpg", DateTime.Now.AddDays(2).ToString("yyyy-MM-dd")));
-        Assert.StartsWith(Alert("pic file has not been uploaded"), SignUp(name, null));
-        Assert.StartsWith(Alert("only jpg file is allowed as pic"), SignUp(name, "me.png"));
+        Assert.StartsWith(Site.Alert("username and password must have length >= 5"), SignUp("abcd", "me.jpg"));
+        Assert.StartsWith(Site.Alert("date of birth is not valid"), SignUp(name, "me.jpg", DateTime.Now.AddDays(2).ToString("yyyy-MM-dd")));
+        Assert.StartsWith(Site.Alert("pic file has not been uploaded"), SignUp(name, null));
+        Assert.StartsWith(Site.Alert("only jpg file is allowed as pic"), SignUp(name, "me.png"));
         Site.SignedIn(out var taken);
-        Assert.StartsWith(Alert("account has not been created,username must be unique"), SignUp(taken, "me.jpg"));
+        Assert.StartsWith(Site.Alert("account has not been created,username must be unique"), SignUp(taken, "me.jpg"));
     }
 
     [Fact]
@@ -56,7 +54,7 @@ public class VisitorTests
         var site = Site.SignedIn(out _);
         Assert.Contains("name=\"upload-file\"", site.Post("Home/upload"));
         var title = Site.NewName("up") + ".mp3";
-        Assert.StartsWith(Alert("music file has been uploaded successfully"), site.Upload(title, category));
+        Assert.StartsWith(Site.Alert("music file has been uploaded successfully"), site.Upload(title, category));
         var id = site.MusicId(title);
         Assert.Equal(new byte[] { 1, 2, 3, 4 }, site.Client.GetByteArrayAsync("UploadedMusic/" + id + "_" + title).Result);
         Assert.Contains(title, site.Get("Home/AutocompleteValuesForSearch"));
@@ -67,12 +65,12 @@ public class VisitorTests
     {
         var visitor = new Site();
         Assert.Contains("signin first to upload music", visitor.Post("Home/upload"));
-        Assert.StartsWith(Alert("session expired..."), visitor.Upload("a.mp3", "pop"));
+        Assert.StartsWith(Site.Alert("session expired..."), visitor.Upload("a.mp3", "pop"));
         var site = Site.SignedIn(out _);
         var category = Site.NewCategory();
-        Assert.StartsWith(Alert("fill the fields properly.."), site.PostFile("Home/upload_form_save", "upload-file", "a.mp3", new[] { ("singer", ""), ("album", "x"), ("category", category) }));
-        Assert.StartsWith(Alert("ERROR music of specified category cannot be uploaded..."), site.Upload("a.mp3", Site.NewName("none")));
-        Assert.StartsWith(Alert("ERROR only mp3 files can be uploaded..."), site.Upload("a.wav", category));
+        Assert.StartsWith(Site.Alert("fill the fields properly.."), site.PostFile("Home/upload_form_save", "upload-file", "a.mp3", new[] { ("singer", ""), ("album", "x"), ("category", category) }));
+        Assert.StartsWith(Site.Alert("ERROR music of specified category cannot be uploaded..."), site.Upload("a.mp3", Site.NewName("none")));
+        Assert.StartsWith(Site.Alert("ERROR only mp3 files can be uploaded..."), site.Upload("a.wav", category));
     }
 
     [Fact]
@@ -84,7 +82,7 @@ public class VisitorTests
         site.Upload(prefix + "a.mp3", category);
         site.Upload(prefix + "b.mp3", category);
         site.Get("Client/likeMusic/" + site.MusicId(prefix + "b.mp3"));
-        Assert.StartsWith(Alert("comment is saved successfully.."), new Site().Post("Home/comment_text", ("id", site.MusicId(prefix + "a.mp3").ToString()), ("comment_text", "nice " + prefix)));
+        Assert.StartsWith(Site.Alert("comment is saved successfully.."), new Site().Post("Home/comment_text", ("id", site.MusicId(prefix + "a.mp3").ToString()), ("comment_text", "nice " + prefix)));
         var page = new Site().Post("Home/searchResults", ("musicsearch", prefix));
         Assert.InRange(page.IndexOf(prefix + "b.mp3"), 0, page.IndexOf(prefix + "a.mp3"));
         Assert.Contains("<li>nice " + prefix + "</li>", page);
