@@ -8,10 +8,8 @@ public class ClientTests
         var category = Site.NewCategory();
         var site = Site.SignedIn(out _);
         var prefix = Site.NewName("c");
-        site.Upload(prefix + "a.mp3", category);
-        site.Upload(prefix + "b.mp3", category);
+        site.UploadPairLikingSecond(prefix, category);
         site.Upload(prefix + "c.mp3", Site.NewCategory());
-        site.Get("Client/likeMusic/" + site.MusicId(prefix + "b.mp3"));
         var page = site.Post("Client/searchResults", ("musicsearch", prefix), ("category", category));
         Assert.InRange(page.IndexOf(prefix + "b.mp3"), 0, page.IndexOf(prefix + "a.mp3"));
         Assert.DoesNotContain(prefix + "c.mp3", page);
@@ -23,9 +21,7 @@ public class ClientTests
     {
         var category = Site.NewCategory();
         var site = Site.SignedIn(out _);
-        site.Upload(category + "a.mp3", category);
-        site.Upload(category + "b.mp3", category);
-        site.Get("Client/likeMusic/" + site.MusicId(category + "b.mp3"));
+        site.UploadPairLikingSecond(category, category);
         var json = site.Get("Client/searchResultsBySinger?singerName=singer" + category);
         Assert.InRange(json.IndexOf(category + "b.mp3"), 0, json.IndexOf(category + "a.mp3"));
     }

@@ -35,6 +35,14 @@ public class Site
     public string Upload(string fileName, string category) =>
         PostFile("Home/upload_form_save", "upload-file", fileName, new[] { ("singer", "singer" + category), ("album", "album" + category), ("category", category) });
 
+    // uploads <prefix>a.mp3 and <prefix>b.mp3 into the category, and likes the second
+    public void UploadPairLikingSecond(string prefix, string category)
+    {
+        Upload(prefix + "a.mp3", category);
+        Upload(prefix + "b.mp3", category);
+        Get("Client/likeMusic/" + MusicId(prefix + "b.mp3"));
+    }
+
     // the id of the music with this title in the search results
     public int MusicId(string title)
     {

@@ -79,9 +79,7 @@ public class VisitorTests
         var category = Site.NewCategory();
         var site = Site.SignedIn(out _);
         var prefix = Site.NewName("s");
-        site.Upload(prefix + "a.mp3", category);
-        site.Upload(prefix + "b.mp3", category);
-        site.Get("Client/likeMusic/" + site.MusicId(prefix + "b.mp3"));
+        site.UploadPairLikingSecond(prefix, category);
         Assert.StartsWith(Site.Alert("comment is saved successfully.."), new Site().Post("Home/comment_text", ("id", site.MusicId(prefix + "a.mp3").ToString()), ("comment_text", "nice " + prefix)));
         var page = new Site().Post("Home/searchResults", ("musicsearch", prefix));
         Assert.InRange(page.IndexOf(prefix + "b.mp3"), 0, page.IndexOf(prefix + "a.mp3"));
