@@ -72,6 +72,7 @@ public class ClientTests
         Assert.Contains("username and password must have length greater than 4", Change("abc", "new.jpg"));
         Assert.Contains("pic file has not been uploaded", Change(name, null));
         Assert.Contains("only jpg file is allowed as pic", Change(name, "new.png"));
+        Assert.Equal(200, (int)site.Client.GetAsync("userPics/" + name + "_pic.jpg").Result.StatusCode);
         Assert.Contains("username does not match your account username", Change(Site.NewName("other"), "new.jpg"));
     }
 

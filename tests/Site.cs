@@ -13,6 +13,9 @@ public class Site
     // the start of the page that a void action writes to show its message
     public static string Alert(string message) => "<script>alert('" + message + "')";
 
+    // the admin's credentials, as the admin pages' forms send them
+    public static readonly (string, string) AdminName = ("al.username", "admin"), AdminPassword = ("al.password", "admin123");
+
     public static string NewName(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
 
     // a new account, signed in
@@ -28,7 +31,7 @@ public class Site
     public static string NewCategory()
     {
         var category = NewName("cat");
-        new Site().Post("Admin/addcategory", ("musiccategory", category));
+        new Site().Post("Admin/addcategory", ("musiccategory", category), AdminName, AdminPassword);
         return category;
     }
 

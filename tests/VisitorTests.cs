@@ -32,7 +32,9 @@ public class VisitorTests
     public void SignInShowsTheUserPage()
     {
         var category = Site.NewCategory();
-        var page = Site.SignedIn(out var name).Get("Home/signin");
+        var response = Site.SignedIn(out var name).Client.GetAsync("Home/signin").Result;
+        var page = response.Content.ReadAsStringAsync().Result;
+        Assert.DoesNotContain("secret1", response.RequestMessage!.RequestUri!.Query);
         Assert.Contains("<h1>" + name + "</h1>", page);
         Assert.Contains("/userPics/" + name + "_pic.jpg", page);
         Assert.Contains("<option>" + category + "</option>", page);

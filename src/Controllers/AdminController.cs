@@ -64,7 +64,7 @@ namespace FinalProject_EAD.Controllers
             var myChart = new Chart(width: 1000, height: 600)
                 .AddSeries("Employee", chartType: "Column", xValue: s, yValues: l)
                 .GetBytes("png");
-            return File(myChart, "image/bytes");
+            return File(myChart, "image/png");
         }
 
         public ActionResult logout()
@@ -88,8 +88,13 @@ namespace FinalProject_EAD.Controllers
         }
 
         [HttpPost]
-        public void addcategory(string musiccategory)
+        public void addcategory(string musiccategory, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             if (musiccategory == "")
             {
                 Response.Write("<script>alert('category is not valid');window.history.back();</script>");
@@ -108,8 +113,13 @@ namespace FinalProject_EAD.Controllers
 
         [HttpPost]
 
-        public void deletemusicbasedoncategory(string category)
+        public void deletemusicbasedoncategory(string category, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             try
             {
                 obj.deleteMusicOfACategory(category);
@@ -122,8 +132,13 @@ namespace FinalProject_EAD.Controllers
         }
 
         [HttpPost]
-        public void deletemusicbasedonsinger(string singer)
+        public void deletemusicbasedonsinger(string singer, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             try
             {
                 obj.deleteMusicOfASinger(singer);
@@ -136,8 +151,13 @@ namespace FinalProject_EAD.Controllers
         }
 
         [HttpPost]
-        public void deletemusicbasedonalbum(string album)
+        public void deletemusicbasedonalbum(string album, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             try
             {
                 obj.deleteMusicOfAnAlbum(album);
@@ -163,8 +183,13 @@ namespace FinalProject_EAD.Controllers
         }
 
         [HttpPost]
-        public void disableuseraccount(string username)
+        public void disableuseraccount(string username, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             try
             {
                 obj.disableUserAccount(username);
@@ -177,8 +202,13 @@ namespace FinalProject_EAD.Controllers
         }
 
         [HttpPost]
-        public void enableuseraccount(string username)
+        public void enableuseraccount(string username, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             try
             {
                 obj.enableUserAccount(username);
@@ -204,6 +234,11 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void change_user_password(string newpassword, string confirmnewpassword, adminLogin al)
         {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return;
+            }
             if (newpassword != null && newpassword.Equals(confirmnewpassword) && newpassword.Length >= 5)
             {
                 try

@@ -120,11 +120,6 @@ namespace FinalProject_EAD.Controllers
                             TempData["f"] = "username does not match your account username";
                             return RedirectToAction("../Slider/Error");
                         }
-                        if (System.IO.File.Exists(Server.MapPath(orignalUser.picPath)))//deleting previous profile picture of the given username 
-                        {
-                            System.IO.File.Delete(Server.MapPath(orignalUser.picPath));
-                        }
-
                         String[] file = pic.FileName.Split('.');
                         if (file[file.Length - 1].Equals("jpg"))
                         {
@@ -133,6 +128,10 @@ namespace FinalProject_EAD.Controllers
                             {
                                 TempData["f"] = "username contains characters that are not allowed";
                                 return RedirectToAction("../Slider/Error");
+                            }
+                            if (System.IO.File.Exists(Server.MapPath(orignalUser.picPath)))//deleting previous profile picture of the given username 
+                            {
+                                System.IO.File.Delete(Server.MapPath(orignalUser.picPath));
                             }
                             obj.updateUserLogin(username, ul, "/userPics/" + ul.username + "_pic.jpg");
                             pic.SaveAs(newPath);

@@ -54,8 +54,7 @@ namespace FinalProject_EAD.Controllers
         {
             if (Session["user"] != null)
             {
-                userLogin user1 = (userLogin)Session["user"];
-                return RedirectToAction("signin_to_account", user1);
+                return RedirectToAction("signin_to_account");
             }
 
             return View();
@@ -64,7 +63,7 @@ namespace FinalProject_EAD.Controllers
         public ActionResult signin_to_account(userLogin ul)
         {
 
-            if(Session["user"]!=null && ul==null) { 
+            if(Session["user"]!=null && ul.username==null) { 
               ul=(userLogin)Session["user"];
             }
             try
@@ -76,7 +75,7 @@ namespace FinalProject_EAD.Controllers
                     List<String> categories = obj.getAllMusicCategories();
                     ViewBag.categories = categories;
 
-                    if (Session["user"] == null)
+                    if (Session["user"] == null || ((userLogin)Session["user"]).Id != user2.Id)
                     {
                         Session["user"] = user2;
 
