@@ -81,20 +81,16 @@ public class AdminTests
     public void ChangePasswordNeedsFiveEqualCharacters()
     {
         var admin = new Site();
-        var current = "admin123";
-        string Change(string password, string confirm) =>
+        string Change(string password, string confirm, string current = "admin123") =>
             admin.Post("Admin/change_user_password", ("username", "admin"), ("password", current), ("newpassword", password), ("confirmnewpassword", confirm));
         Assert.Contains("name=\"confirmnewpassword\"", admin.Get("Admin/change_password" + Credentials));
         Assert.StartsWith(Site.Alert("possword must have length at least 5 and both fields must have same value"), Change("abcd", "abcd"));
         Assert.StartsWith(Site.Alert("possword must have length at least 5 and both fields must have same value"), Change("abcdef", "abcdeg"));
-        current = "wrong12";
-        Assert.StartsWith(Site.Alert("admin username or password is incorrect"), Change("admin456", "admin456"));
-        current = "admin123";
+        Assert.StartsWith(Site.Alert("admin username or password is incorrect"), Change("admin456", "admin456", "wrong12"));
         Assert.StartsWith(Site.Alert("admin password is changed successfully"), Change("admin456", "admin456"));
         Assert.Contains("Admin dashboard", admin.Get("Admin/home?username=admin&password=admin456"));
         Assert.DoesNotContain("Admin dashboard", admin.Get("Admin/home" + Credentials));
-        current = "admin456";
-        Change("admin123", "admin123");
+        Change("admin123", "admin123", "admin456");
     }
 
     [Fact]

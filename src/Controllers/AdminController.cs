@@ -67,6 +67,17 @@ namespace FinalProject_EAD.Controllers
             return File(myChart, "image/png");
         }
 
+        //writes the refusal when al does not hold the admin's username and password
+        private bool refusedAsNotAdmin(adminLogin al)
+        {
+            if (obj.getAdminLogin(al).Count == 0)
+            {
+                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
+                return true;
+            }
+            return false;
+        }
+
         public ActionResult logout()
         {
             return RedirectToAction("../home/welcomehome");
@@ -90,9 +101,8 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void addcategory(string musiccategory, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             if (musiccategory == "")
@@ -115,9 +125,8 @@ namespace FinalProject_EAD.Controllers
 
         public void deletemusicbasedoncategory(string category, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             try
@@ -134,9 +143,8 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void deletemusicbasedonsinger(string singer, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             try
@@ -153,9 +161,8 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void deletemusicbasedonalbum(string album, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             try
@@ -185,9 +192,8 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void disableuseraccount(string username, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             try
@@ -204,9 +210,8 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void enableuseraccount(string username, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             try
@@ -234,9 +239,8 @@ namespace FinalProject_EAD.Controllers
         [HttpPost]
         public void change_user_password(string newpassword, string confirmnewpassword, adminLogin al)
         {
-            if (obj.getAdminLogin(al).Count == 0)
+            if (refusedAsNotAdmin(al))
             {
-                Response.Write("<script>alert('admin username or password is incorrect');window.history.back();</script>");
                 return;
             }
             if (newpassword != null && newpassword.Equals(confirmnewpassword) && newpassword.Length >= 5)
