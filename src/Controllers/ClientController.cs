@@ -10,12 +10,12 @@ namespace FinalProject_EAD.Controllers
     public class ClientController : Controller
     {
         private IClient obj;
-        private IHome obj1;
+        private IHome objHome;
 
-        public ClientController(IClient o, IHome o1)
+        public ClientController(IClient o, IHome ob)
         {
             this.obj = o;
-            this.obj1 = o1;
+            this.objHome = ob;
         }
 
         public ActionResult logout()
@@ -32,7 +32,7 @@ namespace FinalProject_EAD.Controllers
                 TempData["f"] = "session Expired";
                 return RedirectToAction("../Slider/Error");
             }
-            List<string> categories = obj1.getAllMusicCategories();
+            List<string> categories = objHome.getAllMusicCategories();
 
             try
             {
@@ -41,7 +41,7 @@ namespace FinalProject_EAD.Controllers
                 ViewBag.categories = categories;
                 List<comment> comments = obj.getAllComments();
                 ViewBag.comments = comments;
-                ViewBag.singers = obj1.getAllSingers();
+                ViewBag.singers = objHome.getAllSingers();
 
                 return View(list);
             }
@@ -60,7 +60,7 @@ namespace FinalProject_EAD.Controllers
                 return RedirectToAction("../Slider/Error");
             }
 
-            List<string> categories = obj1.getAllMusicCategories();
+            List<string> categories = objHome.getAllMusicCategories();
 
             
 
@@ -69,7 +69,7 @@ namespace FinalProject_EAD.Controllers
                 string username = ((userLogin)Session["user"]).username;
                 List<music> list = obj.getMusicBasedOnSearchUsername(username);
                 ViewBag.categories = categories;
-                ViewBag.singers = obj1.getAllSingers();
+                ViewBag.singers = objHome.getAllSingers();
                 return View(list);
             }
             catch (Exception e)
@@ -88,9 +88,9 @@ namespace FinalProject_EAD.Controllers
                 return RedirectToAction("../Slider/Error");
             }
 
-            List<string> categories = obj1.getAllMusicCategories();
+            List<string> categories = objHome.getAllMusicCategories();
             ViewBag.categories = categories;
-            ViewBag.singers = obj1.getAllSingers();
+            ViewBag.singers = objHome.getAllSingers();
 
             return View();
         }
@@ -179,10 +179,8 @@ namespace FinalProject_EAD.Controllers
 
         public JsonResult likeMusic(int id)
         {
-            userLogin user = ((userLogin)Session["user"]);
-            int musicId = id;
-            int userId = user.Id;
-            int? count=obj.likeMusic(musicId,userId);
+            int userId = ((userLogin)Session["user"]).Id;
+            int? count=obj.likeMusic(id,userId);
 
             return Json(count,JsonRequestBehavior.AllowGet);
         }
